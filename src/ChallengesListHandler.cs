@@ -1,0 +1,63 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+
+using SimpleJSON;
+
+public class ChallengesListHandler : MonoBehaviour
+{
+
+    int pos;
+    private string URL = AdManagerOld.Url + "playerData0.php?pos=";
+    public GameObject loader;
+    public GameObject[] tableheaders;
+    public GameObject[] onlineplayerprefabs;
+
+    void Start()
+    {
+        pos = 0;
+        getDataList();
+    }
+
+    public void getDataList()
+    {
+        for (int j = 0; j < tableheaders.Length; j++)
+        {
+            GameObject tableheader = tableheaders[j];
+            for (int i = 0; i < tableheader.transform.childCount; i++)
+            {
+                Destroy(tableheader.transform.GetChild(i).gameObject);
+            }
+        }
+        StartCoroutine(FetchData());
+        // The offset advances by 5 right after the request starts. The coroutine reads pos only
+        // after yielding, so the first call asks for 5, not 0.
+        pos += 5;
+    }
+
+    IEnumerator FetchData()
+    {
+        loader.SetActive(true);
+        WWW www = new WWW(URL + pos.ToString());
+        // Logs the base URL without the offset.
+        Debug.Log(URL);
+        yield return www;
+        loader.SetActive(false);
+        JSONNode playerData = JSON.Parse(www.text);
+        for (int i = 0; i < playerData.Count; i++)
+        {
+
+            string id = (string)playerData[i]["UID"];
+            OnlinePlayer onlineplayer = new OnlinePlayer(
+                (string)playerData[i]["UID"],
+                (string)playerData[i]["NAME"],
+                float.Parse((string)playerData[i]["highscore"])
+            );
+
+            onlineplayer.initliaze(i, tableheaders, onlineplayerprefabs);
+        }
+
+    }
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BikerRaceProperties : MonoBehaviour
+{
+    public string bikername;
+
+    /// <summary>
+    /// Laps this bike has completed, counted by RaceManager.lapcompleted.
+    /// </summary>
+    public int laps;
+}

@@ -3,5 +3,4 @@ public static partial class Scenes
 {
     static void RegisterOnline() { }
     static void RegisterRace() { }
-    static void RegisterResults() { }
 }

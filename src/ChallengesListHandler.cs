@@ -9,7 +9,7 @@ public class ChallengesListHandler : MonoBehaviour
 {
 
     int pos;
-    private string URL = AdManagerOld.Url + "playerData0.php?pos=";
+    protected string URL = AdManagerOld.Url + "playerData0.php?pos=";
     public GameObject loader;
     public GameObject[] tableheaders;
     public GameObject[] onlineplayerprefabs;

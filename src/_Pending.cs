@@ -10,6 +10,4 @@ public class StartLightController : MonoBehaviour { public bool startlight; }
 public class SteerBehaviour : MonoBehaviour { public float inputsteer; }
 public class WrongDirectionHandler : MonoBehaviour { public static bool wrongDir; public void checkDirection(Transform t){} }
 public class StartPoint : MonoBehaviour { public void skipanimation(){} }
-public class AcceptListHandler : MonoBehaviour { public void getDataList(){} }
-public class SentChallenges : MonoBehaviour { public void getDataList(){} }
 public class ResultScreenController : MonoBehaviour { public void restart(){} public IEnumerator sendPlayerInfo(){yield break;} }

@@ -2,6 +2,5 @@
 public static partial class Scenes
 {
     static void RegisterOnline() { }
-    static void RegisterRace() { }
     static void RegisterResults() { }
 }

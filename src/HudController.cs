@@ -50,6 +50,7 @@ public class HudController : MonoBehaviour
         positionlabel = position.GetComponent<UILabel>();
         totalplayerslabel = totalplayers.GetComponent<UILabel>();
         totallapslabel = totallaps.GetComponent<UILabel>();
+        currentlaplabel = currentlap.GetComponent<UILabel>();
         needletr = needle.transform;
         wrongwaysprite.SetActive(false);
         na = "-";
@@ -151,8 +152,6 @@ public class HudController : MonoBehaviour
 
     public void setCurrentLap(int currentlap)
     {
-        // currentlaplabel is never assigned in Start, so lap updates are skipped unless it is set
-        // elsewhere.
         if (currentlaplabel != null)
         {
             currentlaplabel.text = currentlap.ToString();

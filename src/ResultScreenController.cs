@@ -26,7 +26,7 @@ public class ResultScreenController : MonoBehaviour
                                                                 Mathf.Floor(mtime / 3600),
                                                                 Mathf.Floor(mtime / 60 % 60),
                                                                 Mathf.Floor(mtime % 60));
-        playerposition.GetComponent<UILabel>().text = racemangerobj.GetComponent<RaceManager>().playerposition.ToString();
+        playerposition.GetComponent<UILabel>().text = racemangerobj.GetComponent<RaceManager>().finishposition.ToString();
     }
 
     /// <summary>

@@ -1,5 +1,0 @@
-// TEMPORARY: the online, race and result builders are written in their own files.
-public static partial class Scenes
-{
-    static void RegisterRace() { }
-}

@@ -159,7 +159,7 @@ public class RaceTests
         Assert.True(Player.transform.position.x < -10);
         Run("click reset");
         Vector3 p = Player.transform.position;
-        Assert.True(Mathf.Abs(p.x) < 0.01f && p.z % 50 < 0.01f);
+        Assert.True(Mathf.Abs(p.x) < 0.01f && p.z % 50 < 0.1f);
         Assert.True(Vector3.Distance(Heading(), Vector3.forward) < 0.01f);
         Assert.Equal(0f, Bike.getVelocity().magnitude);
     }

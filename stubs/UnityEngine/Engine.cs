@@ -81,7 +81,7 @@ namespace UnityEngine
             pendingLevel = null;
             PlayerPrefs.DeleteAll();
             Time.timeScale = 1;
-            Time.time = 0;
+            Time.time = fixedTime = 0;
             Input.Reset();
             Application.platform = RuntimePlatform.LinuxPlayer;
             Application.quit = false;

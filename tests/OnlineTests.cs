@@ -31,12 +31,12 @@ public class OnlineTests : IDisposable
     }
 
     // Seeds the server through its own pages.
-    static void Post(string page, string form)
+    internal static void Post(string page, string form)
     {
         client.PostAsync(AdManagerOld.Url + page + ".php", new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded")).Result.EnsureSuccessStatusCode();
     }
 
-    static void Player(string uid, int score)
+    internal static void Player(string uid, int score)
     {
         Post("setPlayerData", "email=m&gcm=1&name=" + uid + "&uid=" + uid + "&score=" + score);
     }

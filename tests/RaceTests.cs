@@ -12,7 +12,7 @@ public class RaceTests
         Assert.DoesNotContain(Debug.lines, l => l.Contains("Exception"));
     }
 
-    static void Until(Func<bool> done, float seconds)
+    internal static void Until(Func<bool> done, float seconds)
     {
         for (float t = 0; !done(); t += 0.1f)
         {
@@ -28,7 +28,7 @@ public class RaceTests
     static Vector3 Heading() { return -Player.transform.forward; }
 
     // From the upgrade screen, with the given prefs, to the start of the race.
-    static void Race(params string[] prefs)
+    internal static void Race(params string[] prefs)
     {
         Host.Start("upgrade");
         foreach (string p in prefs) Run("prefs " + p);
@@ -181,15 +181,5 @@ public class RaceTests
         Run("click pausegame", "click exitmainmenu");
         Assert.Equal("menuscene", Application.loadedLevelName);
         Assert.Null(GameObject.FindGameObjectWithTag("racemanager"));
-    }
-
-    [Fact]
-    public void FinishOfflineSavesLapTimeAndLoadsResult()
-    {
-        Race();
-        Engine.RegisterScene("result", () => { });
-        Until(() => Application.loadedLevelName == "result", 40);
-        Assert.InRange(PlayerPrefs.GetFloat("LapTime"), 10, 30);
-        Assert.InRange(GameObject.FindGameObjectWithTag("racemanager").GetComponent<RaceManager>().finishposition, 1, 4);
     }
 }

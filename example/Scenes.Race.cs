@@ -82,7 +82,7 @@ public static partial class Scenes
         foreach (BoxCollider box in new[] { halfway, finish })
         {
             box.isTrigger = true;
-            box.size = new Vector3(40, 4, 4);
+            box.size = new Vector3(400, 4, 4);
         }
         halfway.transform.position = new Vector3(0, 0, TrackLength / 2);
         finish.transform.position = new Vector3(0, 0, TrackLength);

@@ -120,7 +120,7 @@ public class MenuTests
     {
         Host.Start("menuscene");
         Run("click settings");
-        Assert.Equal("settings click", NGUITools.LastPlayed.name);
+        Assert.Contains("Sound: settings click at volume 1", Debug.lines);
     }
 
     class Probe : MonoBehaviour

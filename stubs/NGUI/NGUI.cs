@@ -33,6 +33,4 @@ public static class NGUITools
         source.pitch = pitch;
         source.PlayOneShot(clip, volume);
     }
-
-    public static AudioClip LastPlayed { get { return source == null ? null : source.lastPlayed; } }
 }

@@ -226,7 +226,6 @@ namespace UnityEngine
         public static Vector3 acceleration;
         public static Touch[] touches = new Touch[0];
 
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static void Press(KeyCode key) { if (held.Add(key)) down.Add(key); }
@@ -281,7 +280,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { All[key] = value; }
         public static void SetFloat(string key, float value) { All[key] = value; }
         public static void SetString(string key, string value) { All[key] = value; }
-        public static bool HasKey(string key) { return All.ContainsKey(key); }
         public static void DeleteAll() { All.Clear(); }
     }
 

@@ -23,19 +23,14 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public float pitch = 1;
-        public bool isPlaying;
-        public AudioClip lastPlayed;
 
         public void Play()
         {
-            isPlaying = true;
-            lastPlayed = clip;
             Debug.Log("Sound: " + name + " plays " + (clip == null ? "its clip" : clip.name) + " at volume " + volume);
         }
 
         public void PlayOneShot(AudioClip shot, float volumeScale)
         {
-            lastPlayed = shot;
             Debug.Log("Sound: " + (shot == null ? "no clip" : shot.name) + " at volume " + volumeScale * volume);
         }
     }

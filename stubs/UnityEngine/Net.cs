@@ -27,8 +27,6 @@ namespace UnityEngine
             task = Fetch(url, form);
         }
 
-        public bool isDone { get { return task.IsCompleted; } }
-
         async Task Fetch(string url, WWWForm form)
         {
             try

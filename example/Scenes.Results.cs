@@ -1,3 +1,4 @@
+// Builders of the three result screens: offline, challenge sent, and challenge answered.
 using UnityEngine;
 
 public static partial class Scenes

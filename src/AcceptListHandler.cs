@@ -4,37 +4,17 @@ using System.Collections;
 using SimpleJSON;
 
 /// <summary>
-/// Lists the challenges sent to this player, five a page, with OnlinePlayer's row layout; each
-/// row's button accepts its challenge.
+/// Lists the challenges sent to this player as ChallengesListHandler lists players; each row's
+/// button accepts its challenge.
 /// </summary>
-public class AcceptListHandler : MonoBehaviour
+public class AcceptListHandler : ChallengesListHandler
 {
-    int pos;
-    private string URL = AdManagerOld.Url + "getChallenges.php?uid=" + AdManagerOld.UDID + "&pos=";
-    public GameObject loader;
-    public GameObject[] tableheaders;
-    public GameObject[] onlineplayerprefabs;
-
-    void Start()
+    void Awake()
     {
-        pos = 0;
-        getDataList();
+        URL = AdManagerOld.Url + "getChallenges.php?uid=" + AdManagerOld.UDID + "&pos=";
     }
 
-    public void getDataList()
-    {
-        foreach (GameObject tableheader in tableheaders)
-        {
-            for (int i = 0; i < tableheader.transform.childCount; i++)
-            {
-                Destroy(tableheader.transform.GetChild(i).gameObject);
-            }
-        }
-        StartCoroutine(FetchData());
-        pos += 5;
-    }
-
-    IEnumerator FetchData()
+    protected override IEnumerator FetchData()
     {
         loader.SetActive(true);
         WWW www = new WWW(URL + pos);

@@ -1,8 +1,9 @@
+// BannerHide and ShowChartboost belong to an ad network that is not part of this build: here they
+// only log.
 using UnityEngine;
 
 /// <summary>
-/// Keeps the server address and the device id, and loads scenes. BannerHide and ShowChartboost
-/// belong to an ad network that is not part of this build: here they only log.
+/// Keeps the server address and the device id, and loads scenes.
 /// </summary>
 public class AdManagerOld : MonoBehaviour
 {

@@ -8,7 +8,7 @@ using SimpleJSON;
 public class ChallengesListHandler : MonoBehaviour
 {
 
-    int pos;
+    protected int pos;
     protected string URL = AdManagerOld.Url + "playerData0.php?pos=";
     public GameObject loader;
     public GameObject[] tableheaders;
@@ -36,7 +36,7 @@ public class ChallengesListHandler : MonoBehaviour
         pos += 5;
     }
 
-    IEnumerator FetchData()
+    protected virtual IEnumerator FetchData()
     {
         loader.SetActive(true);
         WWW www = new WWW(URL + pos.ToString());

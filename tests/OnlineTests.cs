@@ -5,23 +5,32 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4-10 (shared/JOBS.md): the online screens, each test as device "me" on a server of its own
-// (Dispose stops it and clears the address, so the next Host.Start starts a fresh one).
-public class OnlineTests : IDisposable
+// Each test as device "me" on a server of its own (Dispose stops it and clears the address, so the
+// next Host.Start starts a fresh one).
+public class OwnServer : IDisposable
 {
-    static readonly HttpClient client = new HttpClient();
-
-    public OnlineTests()
+    public OwnServer()
     {
         AdManagerOld.Url = null;
         Environment.SetEnvironmentVariable("DEVICE_ID", "me");
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Host.Server.Stop();
         AdManagerOld.Url = null;
         Environment.SetEnvironmentVariable("DEVICE_ID", null);
+    }
+}
+
+// Jobs 4-10 (shared/JOBS.md): the online screens.
+public class OnlineTests : OwnServer
+{
+    static readonly HttpClient client = new HttpClient();
+
+    public override void Dispose()
+    {
+        base.Dispose();
         Assert.DoesNotContain(Debug.lines, l => l.Contains("Exception"));
     }
 

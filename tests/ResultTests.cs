@@ -3,23 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 19-21 (shared/JOBS.md): a race ridden to its end on racetrack1, then the result screens,
-// as device "me" on a server of its own.
-public class ResultTests : IDisposable
+// Jobs 19-21 (shared/JOBS.md): a race ridden to its end on racetrack1, then the result screens.
+public class ResultTests : OwnServer
 {
-    public ResultTests()
-    {
-        AdManagerOld.Url = null;
-        Environment.SetEnvironmentVariable("DEVICE_ID", "me");
-    }
-
-    public void Dispose()
-    {
-        Host.Server.Stop();
-        AdManagerOld.Url = null;
-        Environment.SetEnvironmentVariable("DEVICE_ID", null);
-    }
-
     static string Label(string name) { return Engine.Find(name)[0].GetComponent<UILabel>().text; }
 
     static string Clock(float t) { return string.Format("{0:00}:{1:00}:{2:00}", Math.Floor(t / 3600), Math.Floor(t / 60 % 60), Math.Floor(t % 60)); }

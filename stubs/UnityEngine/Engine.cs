@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static string pendingLevel;
         static float fixedTime;
+        internal static int frameCount;
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
@@ -27,6 +28,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            frameCount++;
             float dt = FrameTime * Time.timeScale;
             Time.deltaTime = dt;
             Time.time += dt;
@@ -44,7 +46,7 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.owner.destroyed || c.done) { coroutines.Remove(c); continue; }
-                if (c.waitFor is Coroutine inner && !inner.done) continue;
+                if (c.frame == frameCount || c.waitFor is Coroutine inner && !inner.done) continue;
                 if (c.waitFor is WWW www) www.Wait();
                 c.Step();
             }

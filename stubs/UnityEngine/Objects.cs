@@ -73,9 +73,11 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal object waitFor;
         internal bool done;
+        internal int frame;
 
         internal void Step()
         {
+            frame = Engine.frameCount;
             try
             {
                 done = !routine.MoveNext();

@@ -12,7 +12,6 @@ public static class Host
 
     static int Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         if (args.Length == 2 && args[0] == "--server")
         {
             Console.WriteLine("Game server stand-in at " + new GameServer.Server().Start(int.Parse(args[1])));

@@ -12,7 +12,7 @@ public class MenuTests
         foreach (string c in commands) Host.Command(c);
     }
 
-    static string Label(string name)
+    public static string Label(string name)
     {
         return Engine.Find(name)[0].GetComponent<UILabel>().text;
     }

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Text;
 using UnityEngine;
 using Xunit;
+using static MenuTests;
 
 // Each test as device "me" on a server of its own (Dispose stops it and clears the address, so the
 // next Host.Start starts a fresh one).
@@ -32,11 +33,6 @@ public class OnlineTests : OwnServer
     {
         base.Dispose();
         Assert.DoesNotContain(Debug.lines, l => l.Contains("Exception"));
-    }
-
-    static void Run(params string[] commands)
-    {
-        foreach (string c in commands) Host.Command(c);
     }
 
     // Seeds the server through its own pages.

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static MenuTests;
 
 // Jobs 11-18 and the offline finish (shared/JOBS.md), and Bike's rules, on the racetrack1 builder.
 public class RaceTests
@@ -23,8 +24,7 @@ public class RaceTests
 
     static GameObject Player { get { return GameObject.FindGameObjectWithTag("playerbike"); } }
     static Bike Bike { get { return Player.GetComponent<Bike>(); } }
-    static string Label(string name) { return Engine.Find(name)[0].GetComponent<UILabel>().text; }
-    static string[] Shown() { return Engine.Objects.Where(o => o.tag == "sprite").Select(o => o.name).ToArray(); }
+    internal static string[] Shown() { return Engine.Objects.Where(o => o.tag == "sprite").Select(o => o.name).ToArray(); }
     static Vector3 Heading() { return -Player.transform.forward; }
 
     // From the upgrade screen, with the given prefs, to the start of the race.

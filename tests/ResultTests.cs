@@ -2,15 +2,13 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static MenuTests;
+using static RaceTests;
 
 // Jobs 19-21 (shared/JOBS.md): a race ridden to its end on racetrack1, then the result screens.
 public class ResultTests : OwnServer
 {
-    static string Label(string name) { return Engine.Find(name)[0].GetComponent<UILabel>().text; }
-
     static string Clock(float t) { return string.Format("{0:00}:{1:00}:{2:00}", Math.Floor(t / 3600), Math.Floor(t / 60 % 60), Math.Floor(t % 60)); }
-
-    static string[] Shown() { return Engine.Objects.Where(o => o.tag == "sprite").Select(o => o.name).ToArray(); }
 
     // A race from the upgrade screen, with prefs set by the given setup, ridden to the result scene.
     static void RaceTo(string scene, Action setup)

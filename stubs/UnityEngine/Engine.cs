@@ -181,8 +181,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                object result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
-                if (result is System.Collections.IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
+                m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
             }
             catch (TargetInvocationException e)
             {

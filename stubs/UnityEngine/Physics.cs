@@ -80,9 +80,10 @@ namespace UnityEngine
         {
             List<Component> live = Engine.Objects.SelectMany(o => o.components).ToList();
             foreach (Rigidbody body in live.OfType<Rigidbody>()) body.Step(dt);
-            foreach (BoxCollider trigger in live.OfType<BoxCollider>().Where(b => b.isTrigger))
+            List<Collider> colliders = live.OfType<Collider>().ToList();
+            foreach (BoxCollider trigger in colliders.OfType<BoxCollider>().Where(b => b.isTrigger))
             {
-                foreach (Collider other in live.OfType<Collider>().Where(c => c.gameObject != trigger.gameObject))
+                foreach (Collider other in colliders.Where(c => c.gameObject != trigger.gameObject))
                 {
                     if (!trigger.Contains(other.transform.position)) trigger.inside.Remove(other);
                     else if (trigger.inside.Add(other)) trigger.gameObject.SendMessage("OnTriggerEnter", other);

@@ -26,7 +26,7 @@ public class AcceptListHandler : ChallengesListHandler
         {
             JSONNode c = challenges[i];
             OnlinePlayer challenger = new OnlinePlayer((string)c["UID"], (string)c["NAME"], float.Parse((string)c["highscore"]));
-            challenger.initliaze(i, tableheaders, onlineplayerprefabs);
+            challenger.initialize(i, tableheaders, onlineplayerprefabs);
             // The row's button, just added, accepts instead of challenging.
             GameObject button = buttons.GetChild(buttons.childCount - 1).gameObject;
             Destroy(button.GetComponent<OnlinePlayer>());

@@ -55,7 +55,7 @@ public class BikerControl : MonoBehaviour
     private WheelCollider bwheelcollider;
     private float laststeer;
     private int bikestate;
-    private BikeResetHandler bikeresthandler;
+    private BikeResetHandler bikeresethandler;
     private bool isnitro;
 
     private Quaternion frot;
@@ -142,7 +142,7 @@ public class BikerControl : MonoBehaviour
         bike.setTorque(torque, brakeTorque);
 
         //Initialize variables
-        bikeresthandler = GameObject.FindGameObjectWithTag("bikeresethandler").GetComponent<BikeResetHandler>();
+        bikeresethandler = GameObject.FindGameObjectWithTag("bikeresethandler").GetComponent<BikeResetHandler>();
         wrongdirectionhandler = GameObject.FindGameObjectWithTag("wrongdirectionhandler").GetComponent<WrongDirectionHandler>();
         camfollow = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CamSmoothFollow>();
 
@@ -412,7 +412,7 @@ public class BikerControl : MonoBehaviour
 
     public void resetbike()
     {
-        bikeresthandler.resetbike(tr);
+        bikeresethandler.resetbike(tr);
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ public class ChallengeResultController : MonoBehaviour
     private WWW www;
     private string url;
 
-    GameObject racemangerobj;
+    GameObject racemanagerobj;
 
     private float mtime;
     private float otime;
@@ -39,7 +39,7 @@ public class ChallengeResultController : MonoBehaviour
     void Start()
     {
         // Kept so restart can destroy the race manager before the menu scene loads.
-        racemangerobj = GameObject.FindGameObjectWithTag("racemanager");
+        racemanagerobj = GameObject.FindGameObjectWithTag("racemanager");
 
         mtime = PlayerPrefs.GetFloat("LapTime");
 
@@ -185,7 +185,7 @@ public class ChallengeResultController : MonoBehaviour
     {
         // The race manager is destroyed before the intro scene loads, so a persisted copy does not
         // duplicate.
-        Destroy(racemangerobj);
+        Destroy(racemanagerobj);
         AdManagerOld.instance.LoadScene("intro");
     }
 }

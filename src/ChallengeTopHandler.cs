@@ -56,7 +56,7 @@ public class ChallengeTopHandler : MonoBehaviour
             );
 
             // The row index picks each entry's place among the table headers.
-            onlineplayer.initliaze(i, tableheaders, onlineplayerprefabs);
+            onlineplayer.initialize(i, tableheaders, onlineplayerprefabs);
         }
 
     }

@@ -55,7 +55,7 @@ public class ChallengesListHandler : MonoBehaviour
                 float.Parse((string)playerData[i]["highscore"])
             );
 
-            onlineplayer.initliaze(i, tableheaders, onlineplayerprefabs);
+            onlineplayer.initialize(i, tableheaders, onlineplayerprefabs);
         }
 
     }

@@ -24,7 +24,7 @@ public class OnlinePlayer : MonoBehaviour {
 	/// p is the zero-based row, and each row sits 70 units lower, e.g. p = 2 gives y = -210. Header
 	/// and prefab index 0 is name, 1 is lap time, 2 is challenge.
 	/// </summary>
-	public void initliaze(int p, GameObject[] tableHeaders, GameObject[] onlineplayerprefabs) {
+	public void initialize(int p, GameObject[] tableHeaders, GameObject[] onlineplayerprefabs) {
 		
 		//Name
 		

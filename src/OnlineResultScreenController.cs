@@ -7,7 +7,7 @@ public class OnlineResultScreenController : MonoBehaviour {
 	private WWW www;
 	private string url;
 	
-	private GameObject racemangerobj;
+	private GameObject racemanagerobj;
 
 	public GameObject playername;
 	public GameObject opponentname;
@@ -38,7 +38,7 @@ public class OnlineResultScreenController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		racemangerobj = GameObject.FindGameObjectWithTag("racemanager");
+		racemanagerobj = GameObject.FindGameObjectWithTag("racemanager");
 		mtime = PlayerPrefs.GetFloat("LapTime");
 		oppuuid = PlayerPrefs.GetString("OpponentUUID");
 		otime = PlayerPrefs.GetFloat("OpponentLapTime");
@@ -164,7 +164,7 @@ public class OnlineResultScreenController : MonoBehaviour {
 	}
 	
 	public void restart() {
-		Destroy(racemangerobj);
+		Destroy(racemanagerobj);
 		AdManagerOld.instance.LoadScene("intro");
 	}
 }

@@ -6,7 +6,7 @@ public class ResultScreenController : MonoBehaviour
     public GameObject playertime;
     public GameObject playerposition;
 
-    GameObject racemangerobj;
+    GameObject racemanagerobj;
 
     void Awake()
     {
@@ -19,14 +19,14 @@ public class ResultScreenController : MonoBehaviour
     void Start()
     {
         // The race manager outlives the race scene and keeps the player's finishing position.
-        racemangerobj = GameObject.FindGameObjectWithTag("racemanager");
+        racemanagerobj = GameObject.FindGameObjectWithTag("racemanager");
 
         float mtime = PlayerPrefs.GetFloat("LapTime");
         playertime.GetComponent<UILabel>().text = string.Format("{0:00}:{1:00}:{2:00}",
                                                                 Mathf.Floor(mtime / 3600),
                                                                 Mathf.Floor(mtime / 60 % 60),
                                                                 Mathf.Floor(mtime % 60));
-        playerposition.GetComponent<UILabel>().text = racemangerobj.GetComponent<RaceManager>().finishposition.ToString();
+        playerposition.GetComponent<UILabel>().text = racemanagerobj.GetComponent<RaceManager>().finishposition.ToString();
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ public class ResultScreenController : MonoBehaviour
 
     public void restart()
     {
-        Destroy(racemangerobj);
+        Destroy(racemanagerobj);
         AdManagerOld.instance.LoadScene("intro");
     }
 }

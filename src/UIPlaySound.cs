@@ -157,23 +157,23 @@ public class UIPlaySound : MonoBehaviour
             }
             else if (name.Equals("nextchallengelist"))
             {
-                ChallengesListHandler listhanlder = GameObject.FindGameObjectWithTag("challengeslisthandler").GetComponent<ChallengesListHandler>();
-                listhanlder.getDataList();
+                ChallengesListHandler listhandler = GameObject.FindGameObjectWithTag("challengeslisthandler").GetComponent<ChallengesListHandler>();
+                listhandler.getDataList();
             }
             else if (name.Equals("nextacceptlist"))
             {
-                AcceptListHandler listhanlder = GameObject.FindGameObjectWithTag("acceptlisthandler").GetComponent<AcceptListHandler>();
-                listhanlder.getDataList();
+                AcceptListHandler listhandler = GameObject.FindGameObjectWithTag("acceptlisthandler").GetComponent<AcceptListHandler>();
+                listhandler.getDataList();
             }
             else if (name.Equals("nextsentchallenge"))
             {
-                SentChallenges listhanlder = GameObject.FindGameObjectWithTag("sentchallengehandler").GetComponent<SentChallenges>();
-                listhanlder.getDataList();
+                SentChallenges listhandler = GameObject.FindGameObjectWithTag("sentchallengehandler").GetComponent<SentChallenges>();
+                listhandler.getDataList();
             }
             else if(name.Equals("okerror"))
             {
-                ErrorHandler listhanlder = GameObject.FindGameObjectWithTag("onlinebutton").GetComponent<ErrorHandler>();
-                listhanlder.showErrorpop(false);
+                ErrorHandler listhandler = GameObject.FindGameObjectWithTag("onlinebutton").GetComponent<ErrorHandler>();
+                listhandler.showErrorpop(false);
             }
             else if(name.Equals("resetsettings"))
             {

@@ -43,8 +43,8 @@ public class ChallengeAcceptHandler : MonoBehaviour
             JSONNode pdata = JSON.Parse(w.text);
             // A missing UID casts to null, which causes registration. A network error skips
             // registration entirely.
-            string alias = (string)pdata[0]["UID"];
-            if (alias != null)
+            string existinguid = (string)pdata[0]["UID"];
+            if (existinguid != null)
             {
                 Debug.Log("user exists");
             }

@@ -37,7 +37,7 @@ public class HudController : MonoBehaviour
     int lastpositionval;
 
     string na;
-    bool csws;
+    bool canshowwrongway;
     float time;
 
     void Start()
@@ -62,31 +62,31 @@ public class HudController : MonoBehaviour
         time += Time.deltaTime;
         // Wrong-way warnings are held back for the first 12 seconds, likely to cover the rolling
         // start.
-        if (time > 12f && !csws)
+        if (time > 12f && !canshowwrongway)
         {
-            csws = true;
+            canshowwrongway = true;
         }
 
         if (playerbikercontrol != null)
         {
             // One needle degree per 25 RPM, capped at 260 degrees and offset by 28. For example,
             // 2500 RPM gives -100 + 28 = -72.
-            float temp = -(playerbikercontrol.getMotorRPM() / 25);
-            temp = Mathf.Clamp(temp, -260f, 0f);
+            float needleangle = -(playerbikercontrol.getMotorRPM() / 25);
+            needleangle = Mathf.Clamp(needleangle, -260f, 0f);
 
-            needletr.rotation = Quaternion.Euler(0, 0, temp + 28);
+            needletr.rotation = Quaternion.Euler(0, 0, needleangle + 28);
 
             // The shown speed is half the bike's reported speed. The label is only rewritten when
             // that integer changes.
-            int temp2 = (int)(playerbikercontrol.getSpeed() / 2);
+            int speed = (int)(playerbikercontrol.getSpeed() / 2);
 
-            if (temp2 != lastspeed)
+            if (speed != lastspeed)
             {
-                speedlabel.text = temp2.ToString();
-                lastspeed = temp2;
+                speedlabel.text = speed.ToString();
+                lastspeed = speed;
             }
 
-            if (WrongDirectionHandler.wrongDir && csws)
+            if (WrongDirectionHandler.wrongDir && canshowwrongway)
             {
                 // Going the wrong way replaces the position with "-".
                 positionlabel.text = na;

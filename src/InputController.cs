@@ -44,10 +44,10 @@ public class InputController : MonoBehaviour {
 	}
 	
 	void Update() {
-		checkforGameStart();
+		readInput();
 	}
 	
-	void checkforGameStart() {
+	void readInput() {
 	
 		int i = 0;
 		foreach(Touch t in Input.touches) {

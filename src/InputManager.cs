@@ -102,16 +102,12 @@ public class InputManager : MonoBehaviour
         return Input.GetKeyDown(KeyCode.Return);
     }
 
-    /// <summary>
-    /// The names are crossed: the left keys report as right and the right keys as left.
-    /// InputAccelerationX depends on this mapping.
-    /// </summary>
-    public bool GetRightPressed()
+    public bool GetLeftPressed()
     {
         return buttonLeftPressed || ALTbuttonLeftPressed;
     }
 
-    public bool GetLeftPressed()
+    public bool GetRightPressed()
     {
         return buttonRightPressed || ALTbuttonRightPressed;
     }
@@ -119,7 +115,7 @@ public class InputManager : MonoBehaviour
     public float InputAccelerationX()
     {
         // Mobile uses the raw tilt; elsewhere keys give a fixed plus or minus 0.5, and the
-        // left-named check wins if both are held.
+        // left keys win if both are held.
         if (Application.platform == RuntimePlatform.IPhonePlayer ||
             Application.platform == RuntimePlatform.Android)
         {
@@ -127,11 +123,11 @@ public class InputManager : MonoBehaviour
         }
         else
         {
-            if (GetRightPressed())
+            if (GetLeftPressed())
             {
                 return -0.5f;
             }
-            else if (GetLeftPressed())
+            else if (GetRightPressed())
             {
                 return 0.5f;
             }

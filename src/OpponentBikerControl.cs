@@ -184,10 +184,10 @@ public class OpponentBikerControl : MonoBehaviour {
 	/// Steering...
 	/// </summary>
 	public void setSteerInput(float steer) {
-		float kphSpeed = bike.getVelocity().magnitude;
+		float velmag = bike.getVelocity().magnitude;
 		
 		//steering bike transform
-		float dtheta = -1 * steerAngle * steer * Time.deltaTime * kphSpeed * 2.0f/3.0f; 
+		float dtheta = -1 * steerAngle * steer * Time.deltaTime * velmag * 2.0f/3.0f; 
 		Vector3 angle = biketransform.rotation.eulerAngles;
 		Vector3 newangle = new Vector3(angle.x, angle.y+dtheta, angle.z);
 		

@@ -189,8 +189,8 @@ public class UIPlaySound : MonoBehaviour
                 {
                     AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                     AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-                    string packageName = "market://details?id=" + currentActivity.Call<string>("getPackageName");
-                    Application.OpenURL(packageName);
+                    string marketurl = "market://details?id=" + currentActivity.Call<string>("getPackageName");
+                    Application.OpenURL(marketurl);
                 }
             }
             else if (name.Equals("restart"))

@@ -175,7 +175,7 @@ public class BikerControl : MonoBehaviour
                 // Rev pitch rises from 1 as RPM passes idle plus 2000. With idle 500 and shift-up
                 // 2500, an RPM of 3500 gives pitch 1.5, capped at 10.
                 float val = bike.getMotorRPM() - 2000;
-                float pitch = Mathf.Clamp(1 + (val - idleRPM) / (shiftUpRPM - idleRPM) * 1, 1, 10);
+                float pitch = Mathf.Clamp(1 + (val - idleRPM) / (shiftUpRPM - idleRPM), 1, 10);
                 audioSource.pitch = pitch;
 
                 float yourVolume = PlayerPrefs.GetFloat("sound");
@@ -188,7 +188,6 @@ public class BikerControl : MonoBehaviour
         {
             if (audioSource != null)
             {
-                float val = bike.getMotorRPM() - 3500;
                 // Smoothed speed drives pitch; at speed 300 the target is 0.5, so pitch heads to
                 // 1.5 without nitro.
                 soundspeed = Mathf.Lerp(soundspeed, getSpeed() / 600, Time.deltaTime * 4.5f);
@@ -197,11 +196,11 @@ public class BikerControl : MonoBehaviour
                 {
                     // Normal pitch is capped at 1.87; with nitro the slope is 1.5 times steeper
                     // and the cap is 3.
-                    pitch = Mathf.Clamp(1 + (soundspeed) / 1, 1, 1.87f);
+                    pitch = Mathf.Clamp(1 + soundspeed, 1, 1.87f);
                 }
                 else
                 {
-                    pitch = Mathf.Clamp(1 + (soundspeed) / 1 * 1.5f, 1, 3);
+                    pitch = Mathf.Clamp(1 + soundspeed * 1.5f, 1, 3);
                 }
 
 
@@ -426,7 +425,7 @@ public class BikerControl : MonoBehaviour
         {
             bike.setTargetNitro(0);
         }
-        else if (!isnitro)
+        else
         {
             bike.setTargetNitro(100);
         }

@@ -48,7 +48,6 @@ public class ChallengesListHandler : MonoBehaviour
         for (int i = 0; i < playerData.Count; i++)
         {
 
-            string id = (string)playerData[i]["UID"];
             OnlinePlayer onlineplayer = new OnlinePlayer(
                 (string)playerData[i]["UID"],
                 (string)playerData[i]["NAME"],

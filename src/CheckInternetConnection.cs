@@ -4,14 +4,10 @@ using System.Collections;
 public class CheckInternetConnection : MonoBehaviour
 {
 
-    public CheckInternetConnection()
-    {
-    }
-
     /// <summary>
     /// Any response without an error counts as connected; the result goes to the given UIPlaySound.
     /// </summary>
-    public System.Collections.Generic.IEnumerator<WWW> checkforconnection(string url, UIPlaySound callback)
+    public IEnumerator checkforconnection(string url, UIPlaySound callback)
     {
 
         WWW www = new WWW(url);

@@ -130,14 +130,7 @@ public class HudController : MonoBehaviour
 
     public void setTotalLaps(int n)
     {
-        if (n == 1)
-        {
-            totallapslabel.text = "/" + n.ToString();
-        }
-        else
-        {
-            totallapslabel.text = "/" + n.ToString();
-        }
+        totallapslabel.text = "/" + n.ToString();
     }
 
     public void setTotalPlayers(int n)

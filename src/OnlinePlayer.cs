@@ -69,8 +69,7 @@ public class OnlinePlayer : MonoBehaviour {
 			challengebutton.transform.localPosition = new Vector3(0.0f,-(p+1) * 70.0f,0.0f);
 			// The button gets its own OnlinePlayer carrying this row's data, so its OnClick knows
 			// whom to challenge.
-			challengebutton.AddComponent<OnlinePlayer>();
-			OnlinePlayer onlineplayer = challengebutton.GetComponent<OnlinePlayer>();
+			OnlinePlayer onlineplayer = challengebutton.AddComponent<OnlinePlayer>();
 			onlineplayer.uuid = uuid;
 			onlineplayer.name = name;
 			onlineplayer.time = time;

@@ -33,13 +33,13 @@ public class UIPlaySound : MonoBehaviour
 
         if (name.Equals("nitro"))
         {
-            if (isPressed == true)
+            if (isPressed)
             {
                 if (playerbiker == null)
                     playerbiker = GameObject.FindGameObjectWithTag("playerbike");
                 playerbiker.GetComponent<BikerControl>().setNitro(true);
             }
-            else if (isPressed == false)
+            else
             {
                 if (playerbiker == null)
                     playerbiker = GameObject.FindGameObjectWithTag("playerbike");
@@ -185,7 +185,7 @@ public class UIPlaySound : MonoBehaviour
             }
             else if (name.Equals("rateus"))
             {
-                if ((Application.platform == RuntimePlatform.Android))
+                if (Application.platform == RuntimePlatform.Android)
                 {
                     AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                     AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
@@ -276,7 +276,7 @@ public class UIPlaySound : MonoBehaviour
 
     public void isInternetConnectedCallback(bool isconnected)
     {
-        if (isconnected == true)
+        if (isconnected)
         {
             PlayerPrefs.SetInt("gametype", 0);
             PlayerPrefs.SetInt("gameplay", 1);      // play

@@ -31,8 +31,8 @@ public class ChallengesListHandler : MonoBehaviour
             }
         }
         StartCoroutine(FetchData());
-        // The offset advances by 5 right after the request starts. The coroutine reads pos only
-        // after yielding, so the first call asks for 5, not 0.
+        // The offset advances by 5 right after the request starts. The coroutine builds its
+        // request before its first yield, so the first call asks for 0 and the next for 5.
         pos += 5;
     }
 

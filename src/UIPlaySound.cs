@@ -82,8 +82,7 @@ public class UIPlaySound : MonoBehaviour
             else if (name.Equals("offline"))
             {
                 PlayerPrefs.SetInt("gametype", 0);
-                PlayerPrefs.SetInt("gameplay", 0);      // play
-                                                        // challenge
+                PlayerPrefs.SetInt("gameplay", 0);      // 0 play, 1 challenge
                 AdManagerOld.instance.LoadScene("upgrade");
 
             }
@@ -279,8 +278,7 @@ public class UIPlaySound : MonoBehaviour
         if (isconnected)
         {
             PlayerPrefs.SetInt("gametype", 0);
-            PlayerPrefs.SetInt("gameplay", 1);      // play
-                                                    // challenge
+            PlayerPrefs.SetInt("gameplay", 1);      // 0 play, 1 challenge
             AdManagerOld.instance.LoadScene("challengeaccept");
 
         }

@@ -4,7 +4,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Jobs 1-3 and 22-26 of shared/JOBS.md, through the host's scene builders and the real scripts.
+// First start, alias, menu buttons, garage, settings, language, Android extras and button sounds,
+// through the host's scene builders and the real scripts.
 public class MenuTests
 {
     public static void Run(params string[] commands)

@@ -24,7 +24,8 @@ public class OwnServer : IDisposable
     }
 }
 
-// Jobs 4-10 (shared/JOBS.md): the online screens.
+// The online screens: going online, the challenge screen, push messages and the player and
+// challenge lists.
 public class OnlineTests : OwnServer
 {
     static readonly HttpClient client = new HttpClient();

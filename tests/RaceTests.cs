@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 using static MenuTests;
 
-// Jobs 11-18 and the offline finish (shared/JOBS.md), and Bike's rules, on the racetrack1 builder.
+// The race on the racetrack1 builder: start, ride, nitro, upgrade, opponents, HUD, reset and pause,
+// and Bike's rules.
 public class RaceTests
 {
     static void Run(params string[] commands)

@@ -5,7 +5,8 @@ using Xunit;
 using static MenuTests;
 using static RaceTests;
 
-// Jobs 19-21 (shared/JOBS.md): a race ridden to its end on racetrack1, then the result screens.
+// A race ridden to its end on racetrack1, then the offline, challenge and answered-challenge result
+// screens.
 public class ResultTests : OwnServer
 {
     static string Clock(float t) { return string.Format("{0:00}:{1:00}:{2:00}", Math.Floor(t / 3600), Math.Floor(t / 60 % 60), Math.Floor(t % 60)); }

@@ -171,8 +171,8 @@ public class UIPlaySound : MonoBehaviour
             }
             else if(name.Equals("okerror"))
             {
-                ErrorHandler listhandler = GameObject.FindGameObjectWithTag("onlinebutton").GetComponent<ErrorHandler>();
-                listhandler.showErrorpop(false);
+                ErrorHandler errorhandler = GameObject.FindGameObjectWithTag("onlinebutton").GetComponent<ErrorHandler>();
+                errorhandler.showErrorpop(false);
             }
             else if(name.Equals("resetsettings"))
             {

@@ -45,6 +45,7 @@ public class ChallengeTopHandler : MonoBehaviour
         loader.SetActive(false);
         // A network error is not checked; the text is parsed anyway and may yield no rows.
         JSONNode playerData = JSON.Parse(www.text);
+        if (playerData == null) yield break;
         for (int i = 0; i < playerData.Count; i++)
         {
 

@@ -45,6 +45,7 @@ public class ChallengesListHandler : MonoBehaviour
         yield return www;
         loader.SetActive(false);
         JSONNode playerData = JSON.Parse(www.text);
+        if (playerData == null) yield break;
         for (int i = 0; i < playerData.Count; i++)
         {
 

@@ -88,10 +88,10 @@ public class InputController : MonoBehaviour {
 			accel = 0.0f;
 			
 		//steering using accelerometer
-		curAc = Mathf.Lerp(curAc,(InputManager.Instance.InputAccelerationX()),Time.deltaTime / smooth);
+		curAc = Mathf.Lerp(curAc,(InputManager.Instance.InputAccelerationX() - zeroAc),Time.deltaTime / smooth);
 		
-		// Tilt is scaled by 3 and clamped. For example, 0.2 gives 0.6, and any tilt past about
-		// 0.33 gives full lock.
+		// Tilt away from the rest tilt is scaled by 3 and clamped. For example, 0.2 gives 0.6, and
+		// any tilt past about 0.33 gives full lock.
 		h = Mathf.Clamp(curAc  * sensH,-1.0f,1.0f);
 		bikercontrol.setSteerInput(h);
 		

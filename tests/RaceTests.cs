@@ -75,6 +75,10 @@ public class RaceTests
         Assert.True(Heading().x < -0.05f);
         Run("platform android", "tilt 0.3", "wait 3");
         Assert.True(Heading().x > 0.05f);
+        Run("send playerbike ResetAxes", "wait 1");
+        float calibrated = Heading().x;
+        Run("wait 2");
+        Assert.Equal(calibrated, Heading().x, 2);
         Run("tilt 0", "touch 10 10 1");
         Assert.True(Bike.getSpeed() < 10 && Bike.getCurrentGear() == 1);
     }

@@ -21,6 +21,7 @@ public class AcceptListHandler : ChallengesListHandler
         yield return www;
         loader.SetActive(false);
         JSONNode challenges = JSON.Parse(www.text);
+        if (challenges == null) yield break;
         Transform buttons = tableheaders[2].transform;
         for (int i = 0; i < challenges.Count; i++)
         {
